@@ -12,8 +12,8 @@ public class AdManager : MonoBehaviour
     public GameObject GDPRPop; // for google to show GDPR Pop-up
 
     /// <summary>
-    /// DontDestroyOnLoad runs before the check, so a second copy is also kept across loads until
-    /// DestroyObject removes its component.
+    /// DontDestroyOnLoad runs before the check, so a second copy is kept until DestroyObject
+    /// removes its object.
     /// </summary>
     private void Awake()
     {
@@ -26,7 +26,7 @@ public class AdManager : MonoBehaviour
         }
         else
         {
-            DestroyObject(this);
+            DestroyObject(gameObject);
         }
     }
     /// <summary>

@@ -13,7 +13,7 @@ public class UIManager : MonoBehaviour
     public Text ScoreText;
     public Text BestScore;
 
-    int numOfGameover;
+    static int numOfGameover;
 
     /// <summary>
     /// Instance is reset on each scene load; the score text stays blank until the first point.
@@ -50,7 +50,7 @@ public class UIManager : MonoBehaviour
 
         #region Ads
         // Calls 1–10 show interstitials and call 11 shows a rewarded video, then the count
-        // restarts. The counter lives on this UIManager, so a scene reload starts it at 0.
+        // restarts. The counter is static, so it carries across scene reloads.
         if (numOfGameover == 10)
         {
             numOfGameover = 0;

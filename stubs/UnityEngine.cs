@@ -21,7 +21,7 @@ namespace UnityEngine
 
         internal static float Step => 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
 
-        // A new process: nothing in the scene, nothing due, no platform.
+        // A new process: nothing in the scene, nothing due, no platform, statics at their default.
         internal static void Reset()
         {
             foreach (var o in Objects.ToList())
@@ -33,6 +33,10 @@ namespace UnityEngine
             Now = 0;
             Application.targetFrameRate = 0;
             Social.Active = null;
+            foreach (var field in typeof(Engine).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(MonoBehaviour))).SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.NonPublic)))
+            {
+                field.SetValue(null, null);
+            }
         }
 
         internal static void Frame()

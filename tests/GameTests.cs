@@ -141,7 +141,7 @@ public class GameTests
         for (int i = 0; i < 12; i++)
         {
             UIManager.Instance.Gameover();
-            Run("wait 1");
+            Run("wait 1", "RestartGame");
         }
         var ads = printed.ToString().Split('\n').Where(l => l.StartsWith("Interstitial") || l.StartsWith("Rewarded"));
         Assert.Equal("IIIIIIIIIIRI", string.Concat(ads.Select(l => l[0])));
