@@ -16,10 +16,6 @@ namespace Com.Google.Android.Gms.Common.Api
 
 namespace Com.Google.Android.Gms.Games.Stats
 {
-    public class Stats_LoadPlayerStatsResultObject
-    {
-    }
-
     public class PlayerStats
     {
     }
